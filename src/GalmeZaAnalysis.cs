@@ -7,7 +7,7 @@ public class GalmeZaAnalysis
     private static string _androidParam = "key=ANDROID_KEY_PLACEHOLDER&keyvalue=ANDROID_KEY_VALUE_PLACEHOLDER";
     private static string _iosParam = "key=IOS_KEY_PLACEHOLDER&keyvalue=IOS_KEY_VALUE_PLACEHOLDER";
     private static string _param;
-    private static string _server = "https://data-collector.example:11000/user_data_server";
+    private static string _server = System.Environment.GetEnvironmentVariable("ANALYSIS_SERVER") ?? "https://data-collector.example:11000/user_data_server";
     
     private static string _account;
     private static string _type = "2";
@@ -119,7 +119,7 @@ public class GalmeZaAnalysis
         }
         
         string param = "&account=" + _account + "&type=" + _type; 
-        HttpTool.Instance.Post(_server, "/updateAdInitiativeNum.json", _param +param, ErrorComplete, SuccessComplete);
+        HttpTool.Instance.Post(_server, "updateAdInitiativeNum", _param +param, ErrorComplete, SuccessComplete);
     }
 
     /// <summary>
