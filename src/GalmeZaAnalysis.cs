@@ -47,12 +47,12 @@ public class GalmeZaAnalysis
             {
                 // The email request completes asynchronously. successAct below runs right after
                 // login and does not wait for it or for NewPlayer.
-                Facebook.Unity.FB.API("me?fields=email", Facebook.Unity.HttpMethod.GET, delegate (Facebook.Unity.IGraphResult result1)
+                Facebook.Unity.FB.API("me?fields=email", Facebook.Unity.HttpMethod.GET, delegate (Facebook.Unity.IGraphResult graphResult)
                 {
                     object email = "";
-                    UnityEngine.Debug.Log(result1);
+                    UnityEngine.Debug.Log(graphResult);
                     // NewPlayer is called only when the Graph result contains a non-empty email.
-                    if (result1.ResultDictionary.TryGetValue("email", out email))
+                    if (graphResult.ResultDictionary.TryGetValue("email", out email))
                     {
                         if (email.ToString() != "")
                         {
