@@ -173,7 +173,7 @@ public class GalmeZaAnalysis
         {
             case "setBaseData":
             case "login":
-                // Only these two replies set _isLogin. Nothing shown ever sets it back to false.
+                // Only these two replies set _isLogin. Nothing sets it back to false.
                 _isLogin = true;
                 break;
         }

@@ -7,8 +7,7 @@ using Facebook.Unity;
 public class TrackEvent
 {
     /// <summary>
-    /// Set in Init and compared in LoginDays, which treats a gap of 2000 as about two seconds,
-    /// since a day is 86400000 of the same TimeTool units.
+    /// Set in Init. LoginDays waits until 2000 ms (about two seconds) have passed since then.
     /// </summary>
     private static long _startTime;
     
